@@ -4,7 +4,6 @@ using System.IO;
 using System.Dynamic;
 using TelneVia.Devices;
 using TelneVia.Ens16xDashboard.ViewModels.Interfaces;
-using TelneVia.Ens16xDashboard.Extensions;
 using TelneVia.Common.Services.Interfaces;
 using TelneVia.Ens16xDashboard.Services.Interfaces;
 using System.Diagnostics;
