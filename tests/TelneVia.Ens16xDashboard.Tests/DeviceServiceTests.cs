@@ -54,19 +54,21 @@ namespace TelneVia.Ens16xDashboard.Tests
         }
 
         [Fact]
-        public void Ens161ShowsItsChipTypeAndHasOneBufferMore()
+        public void SelectingTheEns161StopsTheMeasurementAndGivesOneBufferMore()
         {
             Select(ChipTypeIdentifier.ENS160);
             int ens160Buffers = dataCacheService.GetDataCacheBuffers().Count;
+            deviceService.StartMeasurement();
 
             Select(ChipTypeIdentifier.ENS161);
 
+            Assert.False(deviceService.GetIsMeasuring());
             Assert.Equal(ChipTypeIdentifier.ENS161, deviceService.GetBridgeInfo().ChipType);
             Assert.Equal(ens160Buffers + 1, dataCacheService.GetDataCacheBuffers().Count);
         }
 
         [Fact]
-        public void ResetBaselinesOnlyInAMeasuringMode()
+        public void ResetBaselinesOnlyWithASensorInAMeasuringMode()
         {
             ENS160 device = Select(ChipTypeIdentifier.ENS160);
 
@@ -74,6 +76,9 @@ namespace TelneVia.Ens16xDashboard.Tests
             Assert.True(deviceService.ResetBaselines());
 
             device.SetOperatingMode(ENS160.OperatingMode.DeepSleep);
+            Assert.False(deviceService.ResetBaselines());
+
+            deviceService.SelectDeviceInterface(null);
             Assert.False(deviceService.ResetBaselines());
         }
     }
