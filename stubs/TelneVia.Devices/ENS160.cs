@@ -128,6 +128,7 @@ namespace TelneVia.Devices.Ens16x
         private readonly Timer clock;
         private readonly double baselineTvoc;
         private double rawTvoc;
+        private bool isInitialized;
         private OperatingMode opMode;
         private string firmwareVersion = "5.4.6";
         private AirQualityIndex_UBA aqiUba;
@@ -156,8 +157,6 @@ namespace TelneVia.Devices.Ens16x
         public string FirmwareVersion { get => firmwareVersion; private set => SetProperty(ref firmwareVersion, value); }
 
         public DataLogger Logger { get; }
-
-        public bool IsInitialized { get; private set; }
 
         public OperatingMode OpMode { get => opMode; private set => SetProperty(ref opMode, value); }
 
@@ -191,7 +190,7 @@ namespace TelneVia.Devices.Ens16x
         /// </summary>
         public double[] Resistances { get => resistances; private set => SetProperty(ref resistances, value); }
 
-        public bool IsMeasuringMode => OpMode == OperatingMode.Standard || OpMode == OperatingMode.Test || OpMode == OperatingMode.Custom;
+        private bool IsMeasuringMode => OpMode == OperatingMode.Standard || OpMode == OperatingMode.Test || OpMode == OperatingMode.Custom;
 
         #endregion
 
@@ -217,11 +216,11 @@ namespace TelneVia.Devices.Ens16x
         /// </summary>
         public void Init(bool reset)
         {
-            if (reset || !IsInitialized)
+            if (reset || !isInitialized)
             {
                 RestoreDefaults();
             }
-            IsInitialized = true;
+            isInitialized = true;
         }
 
         public void SetOperatingMode(OperatingMode mode)
