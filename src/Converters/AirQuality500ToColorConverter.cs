@@ -33,7 +33,7 @@ namespace TelneVia.Ens16xDashboard.Converters
                 {
                     // Each half of the range is scaled to 0..1, for example 375 gives 0.75, minus
                     // 0.5, times 2 equals 0.5 between amber and red.
-                    double ratio = val / 500;
+                    double ratio = Math.Min(val, 500) / 500;
                     Color c1 = System.Windows.Media.Color.FromRgb(12, 180, 85);
                     Color c2 = System.Windows.Media.Color.FromRgb(255, 192, 0);
 
@@ -75,8 +75,8 @@ namespace TelneVia.Ens16xDashboard.Converters
         #endregion
 
         /// <summary>
-        /// Values above 500 push t past 1, so the int result can leave 0..255 before being cast to
-        /// byte.
+        /// A t past 1 would take the int result out of 0..255 before the byte cast, so Convert
+        /// caps values at 500.
         /// </summary>
         public byte LinearInterpolate(byte a, byte b, double t)
         {

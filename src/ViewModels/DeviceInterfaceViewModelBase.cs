@@ -8,6 +8,7 @@ using TelneVia.Ens16xDashboard.Models;
 using TelneVia.Ens16xDashboard.Services.Interfaces;
 using TelneVia.Ens16xDashboard.ViewModels.Interfaces;
 using System;
+using System.Collections;
 using System.Collections.ObjectModel;
 using System.Windows.Data;
 
@@ -51,6 +52,7 @@ namespace TelneVia.Ens16xDashboard.ViewModels
                     StartMeasurementCommand.RaiseCanExecuteChangedDispatched();
                     StopMeasurementCommand.RaiseCanExecuteChangedDispatched();
                     WriteConfigCommand.RaiseCanExecuteChangedDispatched();
+                    SetOpModeCommand.RaiseCanExecuteChangedDispatched();
                     ResetBaselinesCommand.RaiseCanExecuteChangedDispatched();
 
                     // SelectedDevice reads DeviceInterface, so bindings to it must be told it
@@ -112,7 +114,7 @@ namespace TelneVia.Ens16xDashboard.ViewModels
         #endregion
 
         #region Constructors
-        private object devicesLock = new object();
+        private object devicesLock = ((ICollection)DeviceManager.SharedInstance.Devices).SyncRoot;
 
         public DeviceInterfaceViewModelBase(IAssemblyInfoService assemblyInfoService, IHelpService helpService, INotificationService notificationService, IDialogService dialogService, IDeviceService deviceService) : base(assemblyInfoService, helpService)
         {
@@ -121,15 +123,16 @@ namespace TelneVia.Ens16xDashboard.ViewModels
             DialogService = dialogService;
 
             // Lets the shared device collection be changed off the UI thread while bound views
-            // read it under this lock.
+            // read it under its own SyncRoot, the lock that the device manager takes to change it.
             BindingOperations.EnableCollectionSynchronization(Devices, devicesLock);
             DeviceService.DeviceChanged += OnDeviceChanged;
             DeviceService.MeasurementStateChanged += OnMeasurementStateChanged;
 
             BridgeInfo = DeviceService.GetBridgeInfo();
             // Set after the handlers are attached, so an early DeviceChanged still ends in the
-            // current device.
+            // current device, and a measurement already running is shown as running.
             DeviceInterface = DeviceService.GetDeviceInterface();
+            IsMeasuring = DeviceService.GetIsMeasuring();
         }
 
         #endregion

@@ -104,9 +104,13 @@ namespace TelneVia.Ens16xDashboard.ViewModels
                         DownloadResult = false;
                         UpdateFinished = false;
                         DownloadTask = DeviceInterface.AsyncDownloadFirmware(CurrentFile, true);
-                        // The handler is attached after the task is returned, so a Finished raised
-                        // before this line would be missed and the wait would not end.
+                        // The handler is attached after the task is returned, so a task that has
+                        // finished by then is taken as finished here.
                         DownloadTask.PropertyChanged += DownloadTask_PropertyChanged;
+                        if (DownloadTask.Finished)
+                        {
+                            DownloadTask_PropertyChanged(DownloadTask, new PropertyChangedEventArgs("Finished"));
+                        }
                         await WaitForFirmwareUpdate();
 
                         if (DownloadResult)
@@ -124,8 +128,15 @@ namespace TelneVia.Ens16xDashboard.ViewModels
                         Log.Exception(ex);
                         NotificationService.Exception(ex);
                         // After a device error the sensor is put back to Idle before the user
-                        // retries.
-                        DeviceInterface.SetOperatingMode(OperatingMode.Idle);
+                        // retries; a device that refuses that too is logged.
+                        try
+                        {
+                            DeviceInterface.SetOperatingMode(OperatingMode.Idle);
+                        }
+                        catch (ENSException idleEx)
+                        {
+                            Log.Exception(idleEx);
+                        }
                     }
                     catch (Exception ex)
                     {
@@ -180,16 +191,17 @@ namespace TelneVia.Ens16xDashboard.ViewModels
         /// Written by the download task's PropertyChanged handler and read by the polling loop on
         /// another thread.
         /// </summary>
-        private bool UpdateFinished;
-        private bool DownloadResult;
+        private volatile bool UpdateFinished;
+        private volatile bool DownloadResult;
 
         private void DownloadTask_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if(e.PropertyName.Equals("Finished"))
             {
-                UpdateFinished = true;
-                // Success is read when Finished is raised, so it holds the final result.
+                // Success is read when Finished is raised, so it holds the final result; it is
+                // set before the flag that ends the wait.
                 DownloadResult = DownloadTask.Success;
+                UpdateFinished = true;
             }
         }
 

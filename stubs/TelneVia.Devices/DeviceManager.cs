@@ -1,4 +1,5 @@
 // Plain stand-in for the sensor's driver: a simulation, no hardware is reached.
+using System.Collections;
 using System.Collections.ObjectModel;
 using System.Linq;
 using TelneVia.Devices.Ens16x;
@@ -20,15 +21,18 @@ namespace TelneVia.Devices
         public bool AutoRemoveZombies { get; set; } = true;
 
         /// <summary>
-        /// Adds each sensor on the bridge that is not listed yet.
+        /// Adds each sensor on the bridge that is not listed yet, under the list's SyncRoot.
         /// </summary>
         public void Search()
         {
-            foreach (var (chipType, serial) in new[] { (ChipTypeIdentifier.ENS160, 1600417u), (ChipTypeIdentifier.ENS161, 1610233u) })
+            lock (((ICollection)Devices).SyncRoot)
             {
-                if (!Devices.Any(d => d.Serial == serial))
+                foreach (var (chipType, serial) in new[] { (ChipTypeIdentifier.ENS160, 1600417u), (ChipTypeIdentifier.ENS161, 1610233u) })
                 {
-                    Devices.Add(new ENS160(chipType, serial));
+                    if (!Devices.Any(d => d.Serial == serial))
+                    {
+                        Devices.Add(new ENS160(chipType, serial));
+                    }
                 }
             }
         }

@@ -73,6 +73,8 @@ namespace TelneVia.Devices.Ens16x
 
             public bool Success { get; private set; }
 
+            public bool Finished { get; private set; }
+
             internal DownloadFirmwareTask(ENS160 device, string path, bool restart)
             {
                 Task.Run(() =>
@@ -107,7 +109,8 @@ namespace TelneVia.Devices.Ens16x
                         }
                     }
                     OnPropertyChanged(nameof(Success));
-                    OnPropertyChanged("Finished");
+                    Finished = true;
+                    OnPropertyChanged(nameof(Finished));
                 });
             }
 
