@@ -17,28 +17,28 @@ namespace TelneVia.Ens16xDashboard.Converters
         {
             if (value is string str)
             {
-                Style htStyle = (Style)Application.Current.Resources["HelpTextHeadline"];
-                Style tStyle = (Style)Application.Current.Resources["HelpText"];
+                Style headlineStyle = (Style)Application.Current.Resources["HelpTextHeadline"];
+                Style textStyle = (Style)Application.Current.Resources["HelpText"];
 
                 List<TextBlock> blocks = new List<TextBlock>();
 
                 // Empty pieces are dropped, so text before the first '[' is kept as a plain text
                 // block.
                 var textSections = str.Split(new char[] { '[' }, StringSplitOptions.RemoveEmptyEntries);
-                foreach (var r in textSections)
+                foreach (var textSection in textSections)
                 {
-                    var sections = r.Split(new char[] { ']' }, StringSplitOptions.RemoveEmptyEntries);
+                    var sections = textSection.Split(new char[] { ']' }, StringSplitOptions.RemoveEmptyEntries);
 
                     // A headline with no body, or a section with extra ']', yields one split part
                     // or more than two and is shown as plain text.
                     if (sections.Length == 2)
                     {
-                        blocks.Add(new TextBlock() { Text = sections[0].Trim(), Style = htStyle });
-                        blocks.Add(new TextBlock() { Text = ParseEscape(sections[1]), Style = tStyle });
+                        blocks.Add(new TextBlock() { Text = sections[0].Trim(), Style = headlineStyle });
+                        blocks.Add(new TextBlock() { Text = ParseEscape(sections[1]), Style = textStyle });
                     }
                     else
                     {
-                        blocks.Add(new TextBlock() { Text = ParseEscape(r), Style = tStyle });
+                        blocks.Add(new TextBlock() { Text = ParseEscape(textSection), Style = textStyle });
                     }
                 }
 

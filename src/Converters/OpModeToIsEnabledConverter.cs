@@ -64,13 +64,13 @@ namespace TelneVia.Ens16xDashboard.Converters
             // match in case.
             bool flipOutput = Invert || parameter != null && parameter.ToString() == "invert";
 
-            bool value2 = false;
+            bool isEnabled = false;
             if (value is ENS160.OperatingMode opMode)
             {
-                value2 = opMode == ENS160.OperatingMode.Standard || opMode == ENS160.OperatingMode.Test || opMode == ENS160.OperatingMode.Custom;
+                isEnabled = opMode == ENS160.OperatingMode.Standard || opMode == ENS160.OperatingMode.Test || opMode == ENS160.OperatingMode.Custom;
             }
 
-            return flipOutput ? !value2 : value2;
+            return flipOutput ? !isEnabled : isEnabled;
         }
 
         public virtual object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -38,7 +38,7 @@ namespace TelneVia.Ens16xDashboard.ViewModels
         /// </summary>
         public DelegateCommand OpenLicenseAgreementCommand => openLicenseAgreementCommand ?? (openLicenseAgreementCommand = new DelegateCommand(ExecuteOpenLicenseAgreementCommand, () => File.Exists(licensePath)));
 
-        public DelegateCommand OpenReleaseNotesCommand => openReleaseNotesCommand ?? (openReleaseNotesCommand = new DelegateCommand(ExecuteOpenReleaseNotesCommandCommand, () => File.Exists(releaseNotesPath)));
+        public DelegateCommand OpenReleaseNotesCommand => openReleaseNotesCommand ?? (openReleaseNotesCommand = new DelegateCommand(ExecuteOpenReleaseNotesCommand, () => File.Exists(releaseNotesPath)));
 
         public DelegateCommand<string> OpenWebLinkCommand => openWebLinkCommand ?? (openWebLinkCommand = new DelegateCommand<string>(ExecuteOpenWebLinkCommand));
 
@@ -65,7 +65,7 @@ namespace TelneVia.Ens16xDashboard.ViewModels
             }
         }
 
-        private void ExecuteOpenReleaseNotesCommandCommand()
+        private void ExecuteOpenReleaseNotesCommand()
         {
             if (File.Exists(releaseNotesPath))
             {

@@ -98,7 +98,7 @@ namespace TelneVia.Ens16xDashboard.ViewModels
 
         public DelegateCommand<OperatingMode> SetOpModeCommand => setOpModeCommand ?? (setOpModeCommand = new DelegateCommand<OperatingMode>(ExecuteSetOpModeCommand, (opMode) => { return DeviceInterface != null; }));
 
-        public DelegateCommand ResetBaselinesCommand => resetBaselinesCommand ?? (resetBaselinesCommand = new DelegateCommand(ExecuteResetBaseLines, () => { return DeviceInterface != null && !IsMeasuring; }));
+        public DelegateCommand ResetBaselinesCommand => resetBaselinesCommand ?? (resetBaselinesCommand = new DelegateCommand(ExecuteResetBaselines, () => { return DeviceInterface != null && !IsMeasuring; }));
         #endregion
 
         #region Services
@@ -183,7 +183,7 @@ namespace TelneVia.Ens16xDashboard.ViewModels
             }
         }
 
-        protected virtual void ExecuteResetBaseLines()
+        protected virtual void ExecuteResetBaselines()
         {
             // The service returns false on failure; only its result selects the message.
             if (DeviceService.ResetBaselines())
