@@ -15,8 +15,7 @@ namespace TelneVia.Ens16xDashboard.Converters
 
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-            bool value = true;
-            return Invert ? !value : value;
+            return !Invert;
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
@@ -36,10 +35,7 @@ namespace TelneVia.Ens16xDashboard.Converters
     {
         public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            Visibility showV = Visibility.Visible;
-            Visibility hideV = Visibility.Collapsed;
-
-            return (bool)base.Convert(value, targetType, parameter, culture) ? showV : hideV;
+            return (bool)base.Convert(value, targetType, parameter, culture) ? Visibility.Visible : Visibility.Collapsed;
         }
 
         public override object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -380,7 +380,7 @@ namespace TelneVia.Ens16xDashboard.ViewModels
                     // the dialog starts with no folder.
                     if (fileInfo.Exists || Directory.Exists(fileInfo.DirectoryName))
                     {
-                        defaultPath = new FileInfo(path).DirectoryName;
+                        defaultPath = fileInfo.DirectoryName;
                     }
                 }
 
