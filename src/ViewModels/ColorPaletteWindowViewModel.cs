@@ -50,7 +50,7 @@ namespace TelneVia.Ens16xDashboard.ViewModels
 
             foreach (ColorPalette p in palettes)
             {
-                // Variants are ordered by their suffix, compared as strings and descending.
+                // Variants are ordered by their suffix, compared as numbers and descending.
                 p.Variants = p.Variants.OrderByDescending(v => v.Variant).ToList();
                 ColorPalettes.Add(p);
             }

@@ -53,8 +53,8 @@ namespace TelneVia.Ens16xDashboard.ViewModels.Interfaces
     DelegateCommand<Boolean> ResetDashboardCommand { get; }
 
     /// <summary>
-    /// Takes the new folder as a String parameter, unlike the other folder commands, which take
-    /// none.
+    /// Takes a current file path as a String parameter, which picks the dialog's start folder,
+    /// unlike the other folder commands, which take none.
     /// </summary>
     DelegateCommand<String> ChangeStoreDataFolderCommand { get; }
 
